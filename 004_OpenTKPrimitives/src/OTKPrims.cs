@@ -2,6 +2,7 @@ using System;
 using OpenTK;
 using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
+using Boolean = System.Boolean;
 
 namespace OpenTK_Primitives
 {
