@@ -169,6 +169,7 @@ namespace EtPuzzle
     const int Num = 9;
     const int None = -1;
     List<NBoard> bdList;
+    HashSet<NBoard> bdSet;
     NBoard stBoard;
     int StartAt;
     int EndAt;
@@ -182,6 +183,7 @@ namespace EtPuzzle
     public ePuzzle()
     {
       bdList = new List<NBoard>();
+      bdSet = new HashSet<NBoard>();
       stBoard = new NBoard();
       StartAt = 0;
     }
@@ -309,10 +311,9 @@ namespace EtPuzzle
     {
       NBoard buf = new NBoard(bd);
       buf.Swap(pos1, pos2);
-      // List.IndexOf uses the Equals override, so this is a linear scan over every board seen so
-      // far.
-      int idx = bdList.IndexOf(buf);
-      if (idx > -1)
+      // bdSet holds every board seen so far; Add uses GetHashCode and Equals, and returns false
+      // for a duplicate.
+      if (!bdSet.Add(buf))
       {
         buf = null;
         return false;
@@ -360,6 +361,7 @@ namespace EtPuzzle
     public bool Start(bool rnd = false)
     {
       bdList.Clear();
+      bdSet.Clear();
       Registered = 0;
       Solved = false;
       Generation = 0;
@@ -367,6 +369,7 @@ namespace EtPuzzle
       stBoard.ID = StartAt;
       // The start board has ID 0 and ParentID -1, and that -1 is what ends the trace-back walk.
       bdList.Add(stBoard);
+      bdSet.Add(stBoard);
       EndAt = bdList.Count;
 
       while (StartAt < EndAt)
