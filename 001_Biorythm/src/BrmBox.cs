@@ -197,14 +197,14 @@ namespace Biorythm {
 				// Periods are 23, 28 and 33 days. The sine is negated because screen y grows
 				// downward, so a positive phase plots above centre. Amplitude is (Height-100)/2,
 				// which is 110 at height 320.
-				curP = (int)(-Math.Sin(2.0*Math.PI*k0/23.0)*(Height-100)/2.0) + Height/2 + 40;
-				curE = (int)(-Math.Sin(2.0*Math.PI*k0/28.0)*(Height-100)/2.0) + Height/2 + 40;
-				curI = (int)(-Math.Sin(2.0*Math.PI*k0/33.0)*(Height-100)/2.0) + Height/2 + 40;
+				curP = (int)(-Math.Sin(2.0*Math.PI*k0/23.0)*(Height-100)/2.0) + GraphCenter;
+				curE = (int)(-Math.Sin(2.0*Math.PI*k0/28.0)*(Height-100)/2.0) + GraphCenter;
+				curI = (int)(-Math.Sin(2.0*Math.PI*k0/33.0)*(Height-100)/2.0) + GraphCenter;
 
 
-				// (int)k truncates, so this matches every step with k from 15.0 up to just below
-				// 16. Each match overwrites the labels, and the last one stands.
-				if((int)k*10==150){
+				// k accumulates rounding error in its 0.1 steps, so it is rounded to find the
+				// target-date step (k = 15) that the labels describe.
+				if(Math.Round(k*10)==150){
 					// Above the midline (smaller y) reads as high, exactly on it as unstable,
 					// below it as low.
 					if(curP < GraphCenter) semP = "高調期";
