@@ -131,7 +131,7 @@ namespace OpenTK_Primitives
                 new int[3] {0, 1, 2},
                 new int[3] {0, 2, 3},
                 new int[3] {0, 3, 1},
-                new int[3] {1, 2, 3}
+                new int[3] {1, 3, 2}
             };
 
             if (SorW) // SURFACE
@@ -188,16 +188,15 @@ namespace OpenTK_Primitives
             {
                 for (int j = 0; j <= slices; j++)
                 {
-                    // The normal is the position vector itself, so its length equals radius rather
-                    // than 1.
+                    // The normal is the position vector scaled to length 1.
                     Vector3d tmpVector = new Vector3d(radius * Math.Cos(unitRadians * i) * Math.Cos(unitRadians * j), radius * Math.Cos(unitRadians * i) * Math.Sin(unitRadians * j), radius * Math.Sin(unitRadians * i));
 
-                    GL.Normal3(tmpVector);
+                    GL.Normal3(Vector3d.Normalize(tmpVector));
                     GL.Vertex3(tmpVector);
 
                     tmpVector = new Vector3d(radius * Math.Cos(unitRadians * (i - 1)) * Math.Cos(unitRadians * j), radius * Math.Cos(unitRadians * (i - 1)) * Math.Sin(unitRadians * j), radius * Math.Sin(unitRadians * (i - 1)));
 
-                    GL.Normal3(tmpVector);
+                    GL.Normal3(Vector3d.Normalize(tmpVector));
                     GL.Vertex3(tmpVector);
                 }
             }
@@ -285,8 +284,8 @@ namespace OpenTK_Primitives
                 Vector3 v3 = new Vector3((float) (radius * Math.Cos(i + ang)), (float) (-length / 2), (float) (radius * Math.Sin(i + ang)));
 
                 // The side normal is taken from the top-left, bottom-left and bottom-right corners
-                // of this slice, so it depends on that corner order.
-                GL.Normal3(Vector3.Normalize(Vector3.Cross(v2 - v1, v3 - v1)));
+                // of this slice, crossed in the order that makes it point outward.
+                GL.Normal3(Vector3.Normalize(Vector3.Cross(v3 - v1, v2 - v1)));
 
                 GL.Vertex3(radius * Math.Cos(i + ang),  length / 2, radius * Math.Sin(i + ang));
                 GL.Vertex3(radius * Math.Cos(i), length / 2, radius * Math.Sin(i));
@@ -350,9 +349,10 @@ namespace OpenTK_Primitives
                 Vector3 v1 = new Vector3((float) (radius * Math.Cos(i)), (float) (-height / 2), (float) (radius * Math.Sin(i)));
                 Vector3 v2 = new Vector3((float) (radius * Math.Cos(i + ang)), (float) (-height / 2), (float) (radius * Math.Sin(i + ang)));
 
-                // Crossing the two base rim points, both at y = −height/2, gives this side face's
-                // normal.
-                GL.Normal3(Vector3.Normalize(Vector3.Cross(v1, v2)));
+                // The two base rim points taken from the apex span this side face; their cross
+                // product is its outward normal.
+                Vector3 apex = new Vector3(0, (float) (height / 2), 0);
+                GL.Normal3(Vector3.Normalize(Vector3.Cross(v2 - apex, v1 - apex)));
 
                 GL.Vertex3(0, height / 2, 0);
                 GL.Vertex3(radius * Math.Cos(i), -height / 2, radius * Math.Sin(i));
