@@ -55,7 +55,7 @@ public class BiorythmTests
 		Answer(() => box.SetDOB(), Birth);
 		Answer(() => box.SetDOT(), Birth.AddDays(days));
 		box.Display();
-		// Day 15 of the 30 drawn, the target date, is at x = 10 + 15*10.
+		// The target-date step (k just below 15 after its 0.1 steps) is drawn at x = 10 + 149.
 		Assert.InRange(RedRow(box, 159), row - 1.5, row + 1.5);
 		form.Dispose();
 	}
