@@ -1,4 +1,3 @@
-using System;
 using Calc_Int;
 using Xunit;
 
@@ -36,14 +35,29 @@ public class CalcTests
     [InlineData("(1+2")]
     [InlineData("1*2)")]
     [InlineData("1 2+3")]
+    [InlineData("")]
+    [InlineData(" ")]
+    [InlineData("()")]
     public void RejectsMalformedFormulas(string formula)
     {
         Assert.False(Eval(formula, out _));
     }
 
-    [Fact]
-    public void DivisionByZeroThrows()
+    [Theory]
+    [InlineData("5/(2-2)")]
+    [InlineData("7%0*2")]
+    public void DivisionByZeroFails(string formula)
     {
-        Assert.Throws<DivideByZeroException>(() => Eval("5/(2-2)", out _));
+        Assert.False(Eval(formula, out _));
+    }
+
+    [Fact]
+    public void EvaluatesTheSameFormulaAgain()
+    {
+        var calc = new Calc("(1+2)*3");
+        var sol = 0;
+        Assert.True(calc.TryCalc(ref sol));
+        Assert.True(calc.TryCalc(ref sol));
+        Assert.Equal(9, sol);
     }
 }

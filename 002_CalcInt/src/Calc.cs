@@ -43,7 +43,7 @@ namespace Calc_Int
             var err = false;
             sol = 0;
             if (str == string.Empty)
-                str = Formula;
+                str = Formula ?? string.Empty;
             else
                 Formula = str;
             ptr = 0;
@@ -65,9 +65,8 @@ namespace Calc_Int
                         // err is set after every operator, so two operators in a row are rejected.
                         if (err) return false;
 
-                        // A leading sign has no left operand; the term starts after it. Because
-                        // sign is still 0, the first term is stored as it is, so "-5" evaluates to
-                        // 5.
+                        // A leading sign has no left operand, so it applies to 0: "-5" evaluates
+                        // to 0-5 = -5.
                         if (ERR == left)
                         {
                             left = ptr + 1;
@@ -135,8 +134,9 @@ namespace Calc_Int
                         break;
                 }
             }
-            // A formula that ends in an operator fails.
+            // A formula that ends in an operator fails, and so does one with no term at all.
             if (err) return false;
+            if (left == ERR) return false;
             // With no trailing space or bracket, the last term runs to the end of the string.
             if (right == ERR)
                 right = ptr - 1;
@@ -189,14 +189,14 @@ namespace Calc_Int
                         case '*':
                         case '/':
                             string rStr;
-                            // A bracketed operand is evaluated recursively by TryCalc after its
-                            // opening '(' is dropped. right already points just before ')',
-                            // because it was set to ptr - 1 after SkipBraces.
+                            // A bracketed operand is evaluated recursively by a new Calc, so this
+                            // one's Formula stays, after its opening '(' is dropped. right already
+                            // points just before ')', because it was set to ptr - 1 after SkipBraces.
                             if (str[left] == '(')
                             {
                                 left++;
                                 rStr = str.Substring(left, (right - left) + 1);
-                                if (!TryCalc(ref nBuf, rStr)) return false;
+                                if (!new Calc().TryCalc(ref nBuf, rStr)) return false;
                             }
                             else
                             {
@@ -208,8 +208,8 @@ namespace Calc_Int
                             
                             // sign 0 stores the first operand; 1 multiplies, 2 divides and 3 takes
                             // the remainder. Evaluation is strictly left to right, so "7%4*2"
-                            // gives (7%4)*2 = 6. Integer '/' and '%' throw DivideByZeroException
-                            // when the divisor is 0.
+                            // gives (7%4)*2 = 6. A '/' or '%' by 0 fails the formula.
+                            if (sign >= 2 && nBuf == 0) return false;
                             if (sign == 0)
                             {
                                 sol = nBuf;
@@ -258,7 +258,7 @@ namespace Calc_Int
             {
                 left++;
                 var str2 = str.Substring(left, (right - left) + 1);
-                if (!TryCalc(ref nBuf, str2)) return false;
+                if (!new Calc().TryCalc(ref nBuf, str2)) return false;
             }
             else
             {
@@ -268,6 +268,7 @@ namespace Calc_Int
                 if (!TryParse(ref nBuf, str2)) return false;
             }
 
+            if (sign >= 2 && nBuf == 0) return false;
             if (sign == 0)
             {
                 sol = nBuf;
