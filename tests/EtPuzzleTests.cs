@@ -37,14 +37,18 @@ public class EtPuzzleTests
   [InlineData("easy")]
   [InlineData("hard")]
   [InlineData("shuffle")]
-  public void ScramblesToAnUnsolvedPermutation(string kind)
+  public void ScramblesToAnUnsolvedSolvableBoard(string kind)
   {
     ePuzzle puzzle = new ePuzzle();
-    if (kind == "shuffle") puzzle.ShuffleArr(); else puzzle.SwapArr(kind == "easy");
-    NBoard start = puzzle.GetBoard(-1);
-    Assert.Equal(Enumerable.Range(0, 9), start.ptPieces.OrderBy(v => v));
-    Assert.False(start.IsDone());
-    if (kind != "shuffle") Assert.True(puzzle.Start());
+    // A shuffle once dealt an unsolvable board half the time, so eight in a row all but prove it.
+    for (int n = 0; n < 8; n++)
+    {
+      if (kind == "shuffle") puzzle.ShuffleArr(); else puzzle.SwapArr(kind == "easy");
+      NBoard start = puzzle.GetBoard(-1);
+      Assert.Equal(Enumerable.Range(0, 9), start.ptPieces.OrderBy(v => v));
+      Assert.False(start.IsDone());
+      Assert.True(puzzle.Start());
+    }
   }
 
   [Fact]

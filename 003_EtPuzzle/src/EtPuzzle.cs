@@ -174,6 +174,9 @@ namespace EtPuzzle
     int StartAt;
     int EndAt;
     bool Solved;
+    // Seeded once, so a rescramble that follows within the same clock tick still gets new numbers.
+    // The seed keeps only the low 16 bits of the tick count.
+    Random rnd = new Random((int)DateTime.Now.Ticks & 0xffff);
 
     public int Generation { get; private set; }
     public int Registered { get; private set; }
@@ -195,13 +198,22 @@ namespace EtPuzzle
       {
         stBoard.Set(i, i);
       }
-      // The seed keeps only the low 16 bits of the tick count.
-      Random rnd = new Random((int)DateTime.Now.Ticks & 0xffff);
-      for (i = Num - 1; i > 1; i--) 
+      for (i = Num - 1; i > 0; i--) 
       {
         int j = rnd.Next(i + 1);
         stBoard.Swap(j, i);
       }
+      // Only boards whose tiles, the blank left out, stand in an even number of inversions can be
+      // solved; swapping tiles 0 and 1 makes an odd count even.
+      int inv = 0;
+      for (i = 0; i < Num; i++)
+      {
+        for (int k = i + 1; k < Num; k++)
+        {
+          if (stBoard.Get(i) != Num - 1 && stBoard.Get(i) > stBoard.Get(k)) inv++;
+        }
+      }
+      if (inv % 2 == 1) stBoard.Swap(stBoard.IndexOf(0), stBoard.IndexOf(1));
       // Reshuffles whenever the result happens to be already solved.
       if (stBoard.IsDone())  ShuffleArr();
     }
@@ -217,7 +229,6 @@ namespace EtPuzzle
       // On the solved board tile 8 sits at position 8, so the blank starts there.
       int pos = 8; // 空白の位置（0〜8）
 
-      Random rnd = new Random((int)DateTime.Now.Ticks & 0xffff);
       int cnt;
       if (ease)
       {
@@ -264,7 +275,7 @@ namespace EtPuzzle
         }
       }
       // Rescrambles whenever the random moves return the board to solved.
-      if (stBoard.IsDone())  SwapArr(true);
+      if (stBoard.IsDone())  SwapArr(ease);
     }
     
 
