@@ -189,8 +189,8 @@ namespace Calc_Int
                         case '*':
                         case '/':
                             string rStr;
-                            // A bracketed operand is evaluated recursively by a new Calc, so this
-                            // one's Formula stays, after its opening '(' is dropped. right already
+                            // After its opening '(' is dropped, a bracketed operand is evaluated
+                            // recursively by a new Calc, so this one's Formula stays. right already
                             // points just before ')', because it was set to ptr - 1 after SkipBraces.
                             if (str[left] == '(')
                             {
