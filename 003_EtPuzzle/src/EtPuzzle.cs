@@ -176,7 +176,7 @@ namespace EtPuzzle
     bool Solved;
     // Seeded once, so a rescramble that follows within the same clock tick still gets new numbers.
     // The seed keeps only the low 16 bits of the tick count.
-    Random rnd = new Random((int)DateTime.Now.Ticks & 0xffff);
+    Random random = new Random((int)DateTime.Now.Ticks & 0xffff);
 
     public int Generation { get; private set; }
     public int Registered { get; private set; }
@@ -200,7 +200,7 @@ namespace EtPuzzle
       }
       for (i = Num - 1; i > 0; i--) 
       {
-        int j = rnd.Next(i + 1);
+        int j = random.Next(i + 1);
         stBoard.Swap(j, i);
       }
       // Only boards whose tiles, the blank left out, stand in an even number of inversions can be
@@ -227,20 +227,20 @@ namespace EtPuzzle
       }
 
       // On the solved board tile 8 sits at position 8, so the blank starts there.
-      int pos = 8; // 空白の位置（0〜8）
+      int pos = Num - 1; // 空白の位置（0〜8）
 
       int cnt;
       if (ease)
       {
         // Next excludes its upper bound, so this gives 10–19 moves, and 15–30 in the hard case.
-        cnt = rnd.Next(10, 20);
+        cnt = random.Next(10, 20);
       } else {
-        cnt = rnd.Next(15, 31);
+        cnt = random.Next(15, 31);
       }
       int j, r;
       for (j = 0; j < cnt; j++)
       {
-        r = rnd.Next(4);
+        r = random.Next(4);
 
         switch (r)
         {
@@ -304,7 +304,7 @@ namespace EtPuzzle
       Solution = new int[Generation+1];
       int id = Registered;
       int cnt = 0;
-      while(id != -1)
+      while(id != None)
       {
         Solution[cnt] = id;
         id = bdList[id].ParentID;
@@ -326,7 +326,6 @@ namespace EtPuzzle
       // for a duplicate.
       if (!bdSet.Add(buf))
       {
-        buf = null;
         return false;
       } 
       // ID always equals the board's index in bdList, so a ParentID can be used directly as a list
