@@ -12,9 +12,9 @@ namespace Biorythm {
 		DateTime DOB;
 		DateTime DOT;
 		ContextMenu contextMenu;
-		MenuItem mi1;
-		MenuItem mi2;
-		MenuItem mi3;
+		MenuItem miDOB;
+		MenuItem miDOT;
+		MenuItem miDisplay;
 
 		public BrmBox(){
 			this.ClientSize = new Size(320, 320);
@@ -25,26 +25,26 @@ namespace Biorythm {
 			hGraph.SmoothingMode = SmoothingMode.AntiAlias;
 			hGraph.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
-			mi1 = new MenuItem();
-			mi1.Index = 0;
-			mi1.Text = "生年月日入力";
-			mi2 = new MenuItem();
-			mi2.Index = 0;
-			mi2.Text = "指定日入力";
-			mi3 = new MenuItem();
-			mi3.Index = 0;
-			mi3.Text = "グラフ表示";
+			miDOB = new MenuItem();
+			miDOB.Index = 0;
+			miDOB.Text = "生年月日入力";
+			miDOT = new MenuItem();
+			miDOT.Index = 0;
+			miDOT.Text = "指定日入力";
+			miDisplay = new MenuItem();
+			miDisplay.Index = 0;
+			miDisplay.Text = "グラフ表示";
 
 			contextMenu = new ContextMenu();
-			contextMenu.MenuItems.Add(mi1);
-			contextMenu.MenuItems.Add(mi2);
-			contextMenu.MenuItems.Add(mi3);
+			contextMenu.MenuItems.Add(miDOB);
+			contextMenu.MenuItems.Add(miDOT);
+			contextMenu.MenuItems.Add(miDisplay);
 
 			ContextMenu = contextMenu;
 
-			mi1.Click += new EventHandler(SetDOB);
-			mi2.Click += new EventHandler(SetDOT);
-			mi3.Click += new EventHandler(Display);
+			miDOB.Click += new EventHandler(SetDOB);
+			miDOT.Click += new EventHandler(SetDOT);
+			miDisplay.Click += new EventHandler(Display);
 		}
 
 		// デストラクタ
@@ -99,7 +99,7 @@ namespace Biorythm {
 			hGraph = Graphics.FromImage(Canvas);
 			hGraph.SmoothingMode = SmoothingMode.AntiAlias;
 			hGraph.PixelOffsetMode = PixelOffsetMode.HighQuality;
-			hGraph.DrawImage(tImg, sRect, dRect, GraphicsUnit.Pixel);
+			hGraph.DrawImage(tImg, dRect, sRect, GraphicsUnit.Pixel);
 			Image = Canvas;
 			tImg.Dispose();
 		}
@@ -124,7 +124,7 @@ namespace Biorythm {
 			// A date that was never chosen keeps DateTime's default value, and elapsed is measured
 			// from that.
 			TimeSpan elapsed = DOT - DOB;
-			int GraphLeft, GraphRight, GraphTop, GraphBottom, GraphCenter;
+			int GraphCenter;
 			Color orgColor = ForeColor;
 
 			hGraph.Clear(BackColor);
@@ -184,7 +184,7 @@ namespace Biorythm {
 
 			int prevX, prevP, prevE, prevI, currX;
 			string semP="", semE="", semI="";
-			double k0, k1;
+			double k0;
 			int curP, curE, curI;
 			prevX = prevP = prevE = prevI = 0;
 
@@ -193,7 +193,7 @@ namespace Biorythm {
 				// Offsetting by -15 puts the target date at k=15, the horizontal centre (10+15*10
 				// = 160 = Width/2 at width 320).
 				k0 = elapsed.Days + k - 15;
-				currX = 10+(int)((k)*(Width-20)/30.0);
+				currX = 10+(int)(k*(Width-20)/30.0);
 				// Periods are 23, 28 and 33 days. The sine is negated because screen y grows
 				// downward, so a positive phase plots above centre. Amplitude is (Height-100)/2,
 				// which is 110 at height 320.

@@ -63,8 +63,6 @@ namespace Biorythm {
 			// 月拘束ComboBox作成
 			mmList = new ComboBox();
 			mmList.Location = new Point(yyLbl.Width + 20, msgLbl.Height + yyList.Height + 30);
-			// The days are always 01–31 whatever month is picked. Invalid combinations such as
-			// 02/30 are caught only when the text is parsed.
 			for(int k=1; k<=12; k++) mmList.Items.Add(k.ToString("D2"));
 			this.Controls.Add(mmList); 
 
@@ -79,6 +77,8 @@ namespace Biorythm {
 			// 日拘束ComboBox作成
 			ddList = new ComboBox();
 			ddList.Location = new Point(yyLbl.Width + 20, msgLbl.Height + yyList.Height + mmList.Height + 40);
+			// The days are always 01–31 whatever month is picked. Invalid combinations such as
+			// 02/30 are caught only when the text is parsed.
 			for(int k=1; k<=31; k++) ddList.Items.Add(k.ToString("D2"));
 			this.Controls.Add(ddList);
 
