@@ -46,7 +46,6 @@ namespace Calc_Int
                 str = Formula ?? string.Empty;
             else
                 Formula = str;
-            ptr = 0;
             right = left = ERR;
             for (ptr = 0; ptr < str.Length; ptr++)
             {
@@ -335,11 +334,10 @@ namespace Calc_Int
 
         /// <summary>
         /// 括弧ｼｮｯﾄﾞ
-        /// @param s	式
-        /// @param ptr	文字列配列位置
-        /// @return		成功はtrue
-        /// @return		失敗はfalse
         /// </summary>
+        /// <param name="str">式</param>
+        /// <param name="ptr">文字列配列位置</param>
+        /// <returns>成功はtrue、失敗はfalse</returns>
         private bool SkipBraces(string str, ref int ptr)
         {
             // 文字列の長さ
