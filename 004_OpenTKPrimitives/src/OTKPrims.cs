@@ -56,14 +56,14 @@ namespace OpenTK_Primitives
             };
 
             // Index i here must stay the outward normal of face[i].
-            OpenTK.Vector3[] normal = new OpenTK.Vector3[6]
+            Vector3[] normal = new Vector3[6]
             {
-                -OpenTK.Vector3.UnitZ,
-                 OpenTK.Vector3.UnitX,
-                 OpenTK.Vector3.UnitZ,
-                -OpenTK.Vector3.UnitX,
-                -OpenTK.Vector3.UnitY,
-                 OpenTK.Vector3.UnitY
+                -Vector3.UnitZ,
+                 Vector3.UnitX,
+                 Vector3.UnitZ,
+                -Vector3.UnitX,
+                -Vector3.UnitY,
+                 Vector3.UnitY
             };
 
             /*** DRAW ***/
@@ -99,19 +99,19 @@ namespace OpenTK_Primitives
         public void Triangular(Boolean SorW = true, double len = 1.225, double ratio = 1.0)
         {
             double semi_len = len / 2.0;
-            // semi_len2 is the height of the equilateral base triangle (len·sin 60°), and height
+            // base_height is the height of the equilateral base triangle (len·sin 60°), and height
             // is the tetrahedron's apex height, scaled by ratio. With the defaults (len 1.225,
             // ratio 1), height = 1.225·√(2/3) ≈ 1.0.
-            double semi_len2 = len * Math.Sin(60 * Math.PI / 180.0);
+            double base_height = len * Math.Sin(60 * Math.PI / 180.0);
             double height = len * ratio * Math.Sqrt(2.0 / 3.0);
 
             /*** VERTEX ***/
             double[][] vertex = new double[4][]
             {
                  new double[3] { 0, height * 2 / 3, 0 },
-                 new double[3] { semi_len, -height / 3, -semi_len2 / 3 },
-                 new double[3] { -semi_len, -height / 3, -semi_len2 / 3 },
-                 new double[3] { 0, -height / 3, semi_len2 * 2 / 3 }
+                 new double[3] { semi_len, -height / 3, -base_height / 3 },
+                 new double[3] { -semi_len, -height / 3, -base_height / 3 },
+                 new double[3] { 0, -height / 3, base_height * 2 / 3 }
             };
 
             /*** TETRA EDGE ***/
